@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class LeftJoint15RotatorC : MonoBehaviour {
+
+    GameObject go;
+    ControladorLA controlo;
+    // Use this for initialization
+    void Start()
+    {
+        go = GameObject.Find("GameManagerL");
+        controlo = go.GetComponent<ControladorLA>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+
+        if (controlo.junta15 - controlo.junta15last != 0)
+        {
+            transform.Rotate(new Vector3(0, 0, -1), (controlo.junta15 - controlo.junta15last) / 3);
+        }
+    }
+    void LateUpdate() {
+        controlo.junta15last = controlo.junta15;
+}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class ExpJoint2Rotator : MonoBehaviour
+{
+	private GameObject go;
+	private Controlador controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManager");
+		controlo = go.GetComponent<Controlador> ();
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (controlo.junta2 - controlo.junta2last != 0) {
+			transform.Rotate (new Vector3 (0,0, -1), controlo.junta2-controlo.junta2last);
+		}
+		
+	}
+}

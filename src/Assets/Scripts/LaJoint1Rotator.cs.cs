@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class LaJoint1Rotator : MonoBehaviour
+{
+	private GameObject go;
+	private ControladorLA controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManagerL");
+		controlo = go.GetComponent<ControladorLA> ();
+		
+	}
+	
+	
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (controlo.junta1 - controlo.junta1last != 0) {
+			transform.Rotate (new Vector3 (0, -1, 0), controlo.junta1 - controlo.junta1last);
+			controlo.junta1last = controlo.junta1;
+		}              
+	}
+}

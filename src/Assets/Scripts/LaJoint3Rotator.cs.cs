@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class LaJoint3Rotator : MonoBehaviour
+{
+	private GameObject go;
+	private ControladorLA controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManagerL");
+		controlo = go.GetComponent<ControladorLA> ();
+		
+	}
+	
+	
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (controlo.junta3 - controlo.junta3last != 0) {
+			transform.Rotate (new Vector3 (0, 1, 0), controlo.junta3 - controlo.junta3last);
+			controlo.junta3last = controlo.junta3;
+		}              
+	}
+}

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class LaThumbJoint10FollowerB : MonoBehaviour
+{
+	
+	private GameObject go;
+	private ControladorLA controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManagerL");
+		controlo = go.GetComponent<ControladorLA> ();
+	}
+	
+	void Update ()
+	{
+		if (controlo.junta10 - controlo.junta10last != 0) {
+			transform.Rotate (new Vector3 (0, 0, -1), ((controlo.junta10 - controlo.junta10last) / 2f));
+		}              
+
+	}
+	
+	void LateUpdate ()
+	{
+		controlo.junta10last = controlo.junta10;
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class LaThumbJoint8Rotator : MonoBehaviour
+{
+	private GameObject go;
+	private ControladorLA controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManagerL");
+		controlo = go.GetComponent<ControladorLA> ();
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (controlo.junta8 - controlo.junta8last != 0) {
+			transform.Rotate (new Vector3 (0, -1, 0), controlo.junta8 - controlo.junta8last);
+			controlo.junta8last = controlo.junta8;
+		}              
+	}
+}

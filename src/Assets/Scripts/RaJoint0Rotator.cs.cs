@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class RaJoint0Rotator : MonoBehaviour
+{
+	private GameObject go;
+	private Controlador controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManager");
+		controlo = go.GetComponent<Controlador> ();
+		
+		
+	}
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (controlo.junta0 - controlo.junta0last != 0) {
+			transform.Rotate (new Vector3 (0, 0, -1), controlo.junta0 - controlo.junta0last);
+			controlo.junta0last = controlo.junta0;
+		}              
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class RaJoint1Rotator : MonoBehaviour
+{
+	private GameObject go;
+	private Controlador controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManager");
+		controlo = go.GetComponent<Controlador> ();
+		
+	}
+	
+	
+	
+	// Update is called once per frame
+	void Update ()
+	{
+
+		if (controlo.junta1 - controlo.junta1last != 0) {
+			transform.Rotate (new Vector3 (0, 1, 0), controlo.junta1 - controlo.junta1last);
+			controlo.junta1last = controlo.junta1;
+		}              
+	}
+}

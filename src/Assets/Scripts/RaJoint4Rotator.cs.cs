@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class RaJoint4Rotator : MonoBehaviour
+{
+	private GameObject go;
+	private Controlador controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManager");
+		controlo = go.GetComponent<Controlador> ();
+		
+	}
+	
+	
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (controlo.junta4 - controlo.junta4last != 0) {
+			transform.Rotate (new Vector3 (0, -1, 0), controlo.junta4 - controlo.junta4last);
+			controlo.junta4last = controlo.junta4;
+		}              
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class RaJoint6Rotator : MonoBehaviour
+{
+	private GameObject go;
+	private Controlador controlo;
+	
+	// Use this for initialization
+	void Start ()
+	{
+		go = GameObject.Find ("GameManager");
+		controlo = go.GetComponent<Controlador> ();
+		
+	}
+	
+	
+	
+	// Update is called once per frame
+	void Update ()
+	{
+		if (controlo.junta6 - controlo.junta6last != 0) {
+			transform.Rotate (new Vector3 (0, 0, -1), controlo.junta6 - controlo.junta6last);
+			controlo.junta6last = controlo.junta6;
+		}              
+	}
+}

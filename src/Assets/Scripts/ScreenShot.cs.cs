@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class ScreenShot : MonoBehaviour
+{
+	
+	
+	
+	// Use this for initialization
+	void Start ()
+	{
+		
+	
+	}
+	
+
+}

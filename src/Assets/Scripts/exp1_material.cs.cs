@@ -1,0 +1,25 @@
+using UnityEngine;
+
+
+public class exp1_material : MonoBehaviour
+{
+	
+
+
+
+	// Use this for initialization
+	void Start ()
+	{
+
+
+		
+	}
+		
+	// Update is called once per frame
+	void Update ()
+	{
+		renderer.material.mainTexture =(Texture) GameObject.Find("RightEyeCam").GetComponent<cameraRight>().ListaTexturas[GameObject.Find("RightEyeCam").GetComponent<cameraRight>().TextureIndex];
+	}
+
+
+}
