@@ -213,7 +213,7 @@ public class ControladorLA : MonoBehaviour
 
 
                         GameObject.Find("RightEyeCam").GetComponent<cameraRight>().TextureIndex = 0;
-                        GameObject.Find("LeftEyeCam").GetComponent<LeftEye>().k = 0;
+                        GameObject.Find("LeftEyeCam").GetComponent<LeftEye_LA>().k = 0;
                     }
 
                     junta15 = (float)EncodersRA.pop().asDouble();

@@ -40,7 +40,7 @@ public class CamOlhoEsq : MonoBehaviour {
         Color32[] pixels2 = screenShot.GetPixels32();
     
 
-        byte[, ,] buffer = new byte[resWidth, resHeight,3];
+        byte[, ,] buffer = new byte[resHeight, resWidth,3];
 
        int q = 0;
         for (int j = 0; j < resHeight; ++j)
@@ -49,9 +49,9 @@ public class CamOlhoEsq : MonoBehaviour {
             {
                
 
-                    buffer[i, j, 0] = pixels2[q].b;
-                    buffer[i, j, 1] = pixels2[q].g;
-                    buffer[i, j, 2] = pixels2[q].r;
+                    buffer[j, i, 0] = pixels2[q].b;
+                    buffer[j, i, 1] = pixels2[q].g;
+                    buffer[j, i, 2] = pixels2[q].r;
                     q++;
 
 
