@@ -151,8 +151,7 @@ public class ComponentTests : IDisposable
 	[Fact]
 	public void SmallComponentsDoTheirOneThing ()
 	{
-		GameObject holder = new GameObject ("holder");
-		holder.AddComponent<Camera> ().targetTexture = new RenderTexture (8, 8, 24, RenderTextureFormat.ARGB32);
+		GameObject holder = NewCamera ("holder", 8, 8).gameObject;
 		holder.AddComponent<License> ();
 		holder.AddComponent<RightEye> ();
 		CameraView view = holder.AddComponent<CameraView> ();
