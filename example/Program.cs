@@ -68,7 +68,8 @@ public static class InternalModel
 		return arm == "left" ? "/EdgeSim" : "/internalmodel";
 	}
 
-	// the scene of one arm, from an empty one: the game manager first, so that its Update comes before the eyes'
+	// the scene of one arm, from an empty one: the game manager first, so that its Update comes before the eyes';
+	// then its first frame, in which the scripts open their ports in Start
 	public static void Build (string arm)
 	{
 		Network.fini ();
@@ -110,6 +111,7 @@ public static class InternalModel
 
 		new GameObject ("quad1").AddComponent<Renderer> ().gameObject.AddComponent<exp1_material> ();
 		new GameObject ("quad2").AddComponent<Renderer> ().gameObject.AddComponent<exp2_material> ();
+		Player.Frame ();
 	}
 
 	static Transform Point (string name, Transform parent, Vector3 offset)
@@ -142,7 +144,6 @@ public static class InternalModel
 	public static Bottle PlayBatch (string arm, float[] head, IList<float[]> particles, Image<Bgr, byte> image, out Bottle fingertips)
 	{
 		string model = Prefix (arm);
-		Player.Frame (); // the scripts open their ports in Start
 		BufferedPortBottle headOut = Open (new BufferedPortBottle (), "/robot/head:o", model + "/head:i");
 		BufferedPortImageRgb camOut = Open (new BufferedPortImageRgb (), "/robot/cam:o", model + "/cam:i");
 		BufferedPortBottle armOut = Open (new BufferedPortBottle (), "/filter/" + arm + "Arm:o", model + "/" + arm + "Arm:i");
@@ -180,6 +181,8 @@ public static class InternalModel
 			likelihood = likelihoodIn.read (false);
 			fingertips = fingertipsIn.read (false) ?? fingertips;
 		}
+		foreach (Port port in new Port[] { headOut, camOut, armOut, likelihoodIn, fingertipsIn })
+			port.close ();
 		return likelihood;
 	}
 

@@ -45,8 +45,8 @@ public class ComponentTests : IDisposable
 	public void QuadsShowTheCurrentAndFirstParticleTexturesAndExpJointsTurnWithJoints0To6 ()
 	{
 		InternalModel.Build ("right");
-		for (int frame = 0; frame < 3; frame++)
-			Player.Frame ();
+		Player.Frame ();
+		Player.Frame ();
 		cameraRight eye = GameObject.Find ("RightEyeCam").GetComponent<cameraRight> ();
 		Assert.Equal (3, eye.TextureIndex);
 		Assert.Same (eye.ListaTexturas [3], GameObject.Find ("quad1").GetComponent<Renderer> ().material.mainTexture);
@@ -129,11 +129,17 @@ public class ComponentTests : IDisposable
 		InTemporaryFolder ();
 		Camera camera = new GameObject ("LeftEyeCam").AddComponent<Camera> ();
 		camera.backgroundColor = new Color (1, 0.5f, 0, 1);
-		camera.gameObject.AddComponent<CamOlhoEsq> ();
+		CamOlhoEsq snapshot = camera.gameObject.AddComponent<CamOlhoEsq> ();
 		Player.Frame ();
 		Image<Bgr, byte> picture = new Image<Bgr, byte> ("C:\\Users\\jdoe_000\\Desktop\\picture2.jpg");
 		Assert.Equal (new[] { 320, 240 }, new[] { picture.Width, picture.Height });
 		Assert.Equal (new[] { 0, 128, 255 }, Enumerable.Range (0, 3).Select (c => (int)picture.Data [120, 160, c]), (a, b) => Math.Abs (a - b) < 8);
+
+		// each frame's texture takes the place of the one before
+		Texture2D first = snapshot.atexture;
+		Player.Frame ();
+		Assert.False (first);
+		Assert.True (snapshot.atexture);
 	}
 
 	[Fact]

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Emgu.CV;
 using Emgu.CV.Structure;
 using UnityEngine;
@@ -65,12 +66,13 @@ public class ModelTests : IDisposable
 		Bottle flat = Batch (arm, Head, Particles (200), new Image<Bgr, byte> (640, 240), out fingertips);
 		Assert.Equal (Enumerable.Repeat (1.0, 200), Enumerable.Range (0, 200).Select (i => flat.get (i).asDouble ()));
 
-		// a one-pixel line: the pixels left of it and on it are edges, 480 of 153600
+		// a one-pixel line: the pixels left of it and on it are edges, 480 of 153600; the next batch's
+		// likelihoods come alone
 		Image<Bgr, byte> line = new Image<Bgr, byte> (640, 240);
 		for (int y = 0; y < 240; y++)
 			line.Data [y, 300, 0] = line.Data [y, 300, 1] = line.Data [y, 300, 2] = 200;
-		Bottle edged = Batch (arm, Head, Particles (200), line, out fingertips);
-		Assert.Equal (Enumerable.Repeat (0.996, 200), Enumerable.Range (0, 200).Select (i => edged.get (i).asDouble ()));
+		Bottle edged = InternalModel.PlayBatch (arm, Head, Particles (200), line, out fingertips);
+		Assert.Equal (Enumerable.Repeat (0.996, 200), Enumerable.Range (0, edged.size ()).Select (i => edged.get (i).asDouble ()));
 	}
 
 	[Theory]
@@ -92,17 +94,22 @@ public class ModelTests : IDisposable
 	[Theory]
 	[InlineData ("right")]
 	[InlineData ("left")]
-	public void WithNothingConnectedTheModelReadsNothingAndFramesGoOn (string arm)
+	public void UntilTheRobotAndTheFilterAreAllConnectedTheModelReadsNothingAndFramesGoOn (string arm)
 	{
 		InternalModel.Build (arm);
-		Player.Frame ();
-		BufferedPortBottle head = new BufferedPortBottle ();
+		BufferedPortBottle head = new BufferedPortBottle (), arms = new BufferedPortBottle ();
 		head.open ("/robot/head:o");
 		Network.connect ("/robot/head:o", InternalModel.Prefix (arm) + "/head:i");
-		head.prepare ().addDouble (10);
+		foreach (float angle in Head)
+			head.prepare ().addDouble (angle);
 		head.write ();
-		for (int frame = 0; frame < 300; frame++)
-			Player.Frame ();
+		arms.open ("/filter/arm:o");
+		Network.connect ("/filter/arm:o", InternalModel.Prefix (arm) + "/" + arm + "Arm:i");
+		Task frames = Task.Run (() => {
+			for (int frame = 0; frame < 300; frame++)
+				Player.Frame ();
+		});
+		Assert.True (frames.Wait (TimeSpan.FromSeconds (30)));
 		Assert.Equal (0f, (float)Controller (arm).Hj0);
 		Assert.Equal (1, head.getOutputCount ());
 	}

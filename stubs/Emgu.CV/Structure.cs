@@ -1,5 +1,5 @@
 // A small working replacement of Emgu CV's colour types and MIplImage (Emgu.CV.Structure), and of
-// Emgu.Util's owner of an image's data, which stays pinned for the owner's life.
+// Emgu.Util's owner of an image's data, which stays pinned until the owner is disposed.
 using System;
 using System.Runtime.InteropServices;
 
@@ -53,9 +53,9 @@ namespace Emgu.CV.Structure
 
 namespace Emgu.Util
 {
-	public abstract class PinnedArray<T> where T : unmanaged
+	public abstract class PinnedArray<T> : IDisposable where T : unmanaged
 	{
-		readonly GCHandle handle;
+		GCHandle handle;
 		public readonly T[,,] Data;
 
 		protected PinnedArray (T[,,] data)
@@ -65,6 +65,14 @@ namespace Emgu.Util
 		}
 
 		public IntPtr Ptr { get { return handle.AddrOfPinnedObject (); } }
+
+		// unpins the data, as Emgu CV frees an image's own memory
+		public void Dispose ()
+		{
+			if (handle.IsAllocated)
+				handle.Free ();
+			GC.SuppressFinalize (this);
+		}
 
 		~PinnedArray ()
 		{

@@ -11,8 +11,11 @@ namespace UnityEngine
 		public string name;
 		internal bool destroyed;
 
+		// as in Unity, nothing to destroy is no error
 		public static void Destroy (Object obj)
 		{
+			if ((object)obj == null)
+				return;
 			obj.destroyed = true;
 			if (obj is GameObject)
 				Player.objects.Remove ((GameObject)obj);

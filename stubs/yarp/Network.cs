@@ -1,6 +1,7 @@
 // A small working replacement of YARP's C# binding (Network and the buffered ports), in one process:
-// a port is known by its name while open, and write() delivers a copy of the prepared object to the
-// queue of every port connected from it.
+// a port is known by its name while open, and write() puts the prepared object in the queue of every
+// port connected from it. A written object stays the port's own until each of those has read its copy;
+// then prepare() may hand it out again, with what it held.
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -88,15 +89,21 @@ public abstract class Port
 public abstract class BufferedPort<T> : Port where T : class, new()
 {
 	readonly Queue<T> received = new Queue<T> ();
+	readonly List<T> pool = new List<T> ();
 	T prepared;
 
 	protected abstract T Copy (T item);
 
-	// the same object until write(), then a new one
+	// the same object until write(), then one that no connected port still has to read, or a new one
 	public T prepare ()
 	{
-		lock (Network.gate)
-			return prepared ?? (prepared = new T ());
+		lock (Network.gate) {
+			if (prepared == null)
+				prepared = pool.FirstOrDefault (item => !outputs.Any (peer => ((BufferedPort<T>)peer).received.Contains (item)));
+			if (prepared == null)
+				pool.Add (prepared = new T ());
+			return prepared;
+		}
 	}
 
 	public void write ()
@@ -104,13 +111,13 @@ public abstract class BufferedPort<T> : Port where T : class, new()
 		lock (Network.gate) {
 			T item = prepare ();
 			foreach (BufferedPort<T> peer in outputs)
-				peer.received.Enqueue (Copy (item));
+				peer.received.Enqueue (item);
 			prepared = null;
 			Monitor.PulseAll (Network.gate);
 		}
 	}
 
-	// the oldest object received; with none, waits for one, or gives null when shouldWait is false or the port closes
+	// a copy of the oldest object received; with none, waits for one, or gives null when shouldWait is false or the port closes
 	public T read (bool shouldWait = true)
 	{
 		lock (Network.gate) {
@@ -119,7 +126,7 @@ public abstract class BufferedPort<T> : Port where T : class, new()
 					return null;
 				Monitor.Wait (Network.gate);
 			}
-			return received.Dequeue ();
+			return Copy (received.Dequeue ());
 		}
 	}
 }

@@ -23,10 +23,13 @@ public class ImageThresholdTester : MonoBehaviour
 
 
 		
-		Image<Gray, byte> prepimg = im.Convert<Gray, byte> ();
-		prepimg = prepimg.ThresholdBinary (new Gray (100), new Gray (255));
+		Image<Gray, byte> grey = im.Convert<Gray, byte> ();
+		Image<Gray, byte> prepimg = grey.ThresholdBinary (new Gray (100), new Gray (255));
 
 		prepimg.Save("C:\\Users\\example_user\\Desktop\\picture3.jpg");
+		im.Dispose ();
+		grey.Dispose ();
+		prepimg.Dispose ();
 
 
 		

@@ -157,7 +157,7 @@ public class Controlador : MonoBehaviour
                 if (FirstTime)
                 {
 
-                    if (EncoderPort.getInputCount() <= 0 && Olhos.getInputCount() <= 0 && Likelihood_Port.getOutputCount() <= 0)
+                    if (EncoderPort.getInputCount() <= 0 || HeadPort.getInputCount() <= 0 || Olhos.getInputCount() <= 0 || Likelihood_Port.getOutputCount() <= 0)
                     {
                         return;
                     }
@@ -262,6 +262,7 @@ public class Controlador : MonoBehaviour
             #endregion
 
             temp=Likelihood_Port.prepare();
+            temp.clear();
             for (int i=0;i<200;i++)
                 {
                 temp.addDouble(likelihood[i]/1000.0);

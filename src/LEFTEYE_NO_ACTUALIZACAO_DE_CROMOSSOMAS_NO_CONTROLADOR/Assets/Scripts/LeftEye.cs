@@ -28,7 +28,7 @@ public class LeftEye : MonoBehaviour
         id = GetComponent<Camera>().targetTexture.GetNativeTextureID();
         Network.init();
         fingersPort.open("/internalmodel/fingertips:o");
-        fingertips = fingersPort.prepare();
+        fingertipsSend = fingersPort.prepare();
     }
 
     // Update is called once per frame

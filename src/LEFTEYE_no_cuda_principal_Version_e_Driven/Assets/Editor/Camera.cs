@@ -35,6 +35,7 @@ public class CamOlhoEsq : MonoBehaviour {
         RenderTexture.active = null;
  
         Destroy(rt);
+        Destroy(atexture);
         atexture=screenShot;
 
         Color32[] pixels2 = screenShot.GetPixels32();
@@ -43,7 +44,7 @@ public class CamOlhoEsq : MonoBehaviour {
         byte[, ,] buffer = new byte[resHeight, resWidth,3];
 
        int q = 0;
-        for (int j = 0; j < resHeight; ++j)
+        for (int j = resHeight - 1; j >= 0; --j)
         {
             for (int i = 0; i < resWidth; ++i)
             {
@@ -62,6 +63,7 @@ public class CamOlhoEsq : MonoBehaviour {
         Image<Bgr, Byte> Imagem = new Image<Bgr, byte>(buffer);
 
         Imagem.Save("C:\\Users\\jdoe_000\\Desktop\\picture2.jpg");
+        Imagem.Dispose();
 
 	}
 }
