@@ -18,7 +18,7 @@ public class exp1_material : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		renderer.material.mainTexture =(Texture) GameObject.Find("RightEyeCam").GetComponent<cameraRight>().ListaTexturas[GameObject.Find("RightEyeCam").GetComponent<cameraRight>().TextureIndex];
+		renderer.material.mainTexture = GameObject.Find("RightEyeCam").GetComponent<cameraRight>().ListaTexturas[GameObject.Find("RightEyeCam").GetComponent<cameraRight>().TextureIndex];
 	}
 
 

@@ -19,7 +19,7 @@ public class exp2_material : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		renderer.material.mainTexture =(Texture) GameObject.Find("RightEyeCam").GetComponent<cameraRight>().ListaTexturas[0];
+		renderer.material.mainTexture = GameObject.Find("RightEyeCam").GetComponent<cameraRight>().ListaTexturas[0];
 
 	}
 	
