@@ -57,7 +57,7 @@ public class Controlador : MonoBehaviour
     IntPtr ptr;
     IntPtr ptr_lik;
 
-    Bottle temp;
+    Bottle LikelihoodBottle;
     bool UpdateImage = false;
     public int particle=-1;
     private ImageRgb ImagemOlho=new ImageRgb();
@@ -65,7 +65,7 @@ public class Controlador : MonoBehaviour
     BufferedPortBottle HeadPort = new BufferedPortBottle();
     BufferedPortBottle Likelihood_Port = new BufferedPortBottle();
     
-    GCHandle handle1 = new GCHandle();
+    GCHandle handle = new GCHandle();
     private byte[] rawData = new byte[460800];
 // 240*640*3
 
@@ -83,7 +83,7 @@ public class Controlador : MonoBehaviour
     IntPtr[] id_texture;
     
     
-    Texture2D Oi;
+    Texture2D RealTexture;
     IntPtr id_RealTexture;
     Bottle EncodersRA = new Bottle();
     Bottle EncodersHead = new Bottle();
@@ -141,8 +141,8 @@ public class Controlador : MonoBehaviour
 
             #region Texturas do olho direito
             ok = false;
-            Oi = new Texture2D(640, 240);
-            id_RealTexture = Oi.GetNativeTexturePtr();
+            RealTexture = new Texture2D(640, 240);
+            id_RealTexture = RealTexture.GetNativeTexturePtr();
 
             #endregion
         }
@@ -196,9 +196,9 @@ public class Controlador : MonoBehaviour
 
 
                         Marshal.Copy(ImagemOlho.getRawImage(), rawData, 0, rawData.Length); //cria array de 640*240*3
-                        handle1 = GCHandle.Alloc(RealPicture.Data, GCHandleType.Pinned); //Creates a GCHandle that uses type, and pins the object specified by the GCHandle.
+                        handle = GCHandle.Alloc(RealPicture.Data, GCHandleType.Pinned); //Creates a GCHandle that uses type, and pins the object specified by the GCHandle.
 
-                        ptr = handle1.AddrOfPinnedObject();
+                        ptr = handle.AddrOfPinnedObject();
 
                         Marshal.Copy(rawData, 0, ptr, rawData.Length);
 
@@ -206,9 +206,9 @@ public class Controlador : MonoBehaviour
                         finished = false;
                         UpdateImage = true;
 
-                        handle1.Free(); //Releases a GCHandle
+                        handle.Free(); //Releases a GCHandle
 
-                        temp = Likelihood_Port.prepare();
+                        LikelihoodBottle = Likelihood_Port.prepare();
 
 
 
@@ -252,7 +252,7 @@ public class Controlador : MonoBehaviour
             yield return new WaitForEndOfFrame();
 
             #region Calcular likelihood depois de copiar textura (mais rapido que por pixeis)
-            id_RealTexture = Oi.GetNativeTexturePtr(); //id textura imagem real
+            id_RealTexture = RealTexture.GetNativeTexturePtr(); //id textura imagem real
 
             IntPtr expP = CudaEdgeLikelihood(240, 640, id_texture, id_RealTexture, RealPicture.MIplImage.imageData, RealPicture.MIplImage.align, RealPicture.MIplImage.widthStep, RealPicture.MIplImage.nChannels);
             
@@ -261,11 +261,11 @@ public class Controlador : MonoBehaviour
         
             #endregion
 
-            temp=Likelihood_Port.prepare();
-            temp.clear();
+            LikelihoodBottle=Likelihood_Port.prepare();
+            LikelihoodBottle.clear();
             for (int i=0;i<200;i++)
                 {
-                temp.addDouble(likelihood[i]/1000.0);
+                LikelihoodBottle.addDouble(likelihood[i]/1000.0);
                 }
 
             Likelihood_Port.write();
