@@ -38,7 +38,7 @@ public class CamOlhoEsq : MonoBehaviour {
         Destroy(atexture);
         atexture=screenShot;
 
-        Color32[] pixels2 = screenShot.GetPixels32();
+        Color32[] pixels = screenShot.GetPixels32();
     
 
         byte[, ,] buffer = new byte[resHeight, resWidth,3];
@@ -50,9 +50,9 @@ public class CamOlhoEsq : MonoBehaviour {
             {
                
 
-                    buffer[j, i, 0] = pixels2[q].b;
-                    buffer[j, i, 1] = pixels2[q].g;
-                    buffer[j, i, 2] = pixels2[q].r;
+                    buffer[j, i, 0] = pixels[q].b;
+                    buffer[j, i, 1] = pixels[q].g;
+                    buffer[j, i, 2] = pixels[q].r;
                     q++;
 
 
