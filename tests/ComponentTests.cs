@@ -1,4 +1,4 @@
-// Jobs 6 to 13 of JOBS.md: each component on a GameObject in a scene played by the Unity stand-in's loop.
+// Each component on a GameObject in a scene played by the Unity stand-in's loop.
 using System;
 using System.IO;
 using System.Linq;

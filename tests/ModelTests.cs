@@ -1,4 +1,4 @@
-// The internal model's jobs (1 to 5 of JOBS.md) through the start's own scene and batch, and the rules
+// The internal model's jobs through the start's own scene and batch, and the rules
 // they rest on: the joints' turns, the controller's reading of its bottles, the start's input errors.
 using System;
 using System.Collections.Generic;
@@ -48,7 +48,7 @@ public class ModelTests : IDisposable
 	static Bottle Batch (string arm, float[] head, List<float[]> particles)
 	{
 		Bottle fingertips;
-		Batch (arm, head, particles, new Image<Bgr, byte> (640, 240), out fingertips);
+		Batch (arm, head, particles, new Image<Bgr, byte> (InternalModel.Width, InternalModel.Height), out fingertips);
 		return fingertips;
 	}
 
@@ -63,13 +63,13 @@ public class ModelTests : IDisposable
 	public void LikelihoodsAreOneForAFlatImageAndLessWhereTheImageHasEdges (string arm)
 	{
 		Bottle fingertips;
-		Bottle flat = Batch (arm, Head, Particles (200), new Image<Bgr, byte> (640, 240), out fingertips);
+		Bottle flat = Batch (arm, Head, Particles (200), new Image<Bgr, byte> (InternalModel.Width, InternalModel.Height), out fingertips);
 		Assert.Equal (Enumerable.Repeat (1.0, 200), Enumerable.Range (0, 200).Select (i => flat.get (i).asDouble ()));
 
 		// a one-pixel line: the pixels left of it and on it are edges, 480 of 153600; the next batch's
 		// likelihoods come alone
-		Image<Bgr, byte> line = new Image<Bgr, byte> (640, 240);
-		for (int y = 0; y < 240; y++)
+		Image<Bgr, byte> line = new Image<Bgr, byte> (InternalModel.Width, InternalModel.Height);
+		for (int y = 0; y < InternalModel.Height; y++)
 			line.Data [y, 300, 0] = line.Data [y, 300, 1] = line.Data [y, 300, 2] = 200;
 		Bottle edged = InternalModel.PlayBatch (arm, Head, Particles (200), line, out fingertips);
 		Assert.Equal (Enumerable.Repeat (0.996, 200), Enumerable.Range (0, edged.size ()).Select (i => edged.get (i).asDouble ()));
