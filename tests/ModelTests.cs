@@ -73,6 +73,11 @@ public class ModelTests : IDisposable
 			line.Data [y, 300, 0] = line.Data [y, 300, 1] = line.Data [y, 300, 2] = 200;
 		Bottle edged = InternalModel.PlayBatch (arm, Head, Particles (200), line, out fingertips);
 		Assert.Equal (Enumerable.Repeat (0.996, 200), Enumerable.Range (0, edged.size ()).Select (i => edged.get (i).asDouble ()));
+
+		// when the scene stops, the model closes its ports, and the next run can open them
+		Player.Clear ();
+		foreach (string port in new[] { "/" + arm + "Arm:i", "/head:i", "/likelihood:o", "/cam:i", "/fingertips:o" })
+			Assert.True (new BufferedPortBottle ().open (InternalModel.Prefix (arm) + port));
 	}
 
 	[Theory]

@@ -11,14 +11,19 @@ namespace UnityEngine
 		public string name;
 		internal bool destroyed;
 
-		// as in Unity, nothing to destroy is no error
+		// as in Unity, nothing to destroy is no error; a script gets OnDestroy, and so do a GameObject's scripts
 		public static void Destroy (Object obj)
 		{
-			if ((object)obj == null)
+			if ((object)obj == null || obj.destroyed)
 				return;
+			if (obj is MonoBehaviour)
+				Player.Send ((MonoBehaviour)obj, "OnDestroy");
 			obj.destroyed = true;
-			if (obj is GameObject)
+			if (obj is GameObject) {
 				Player.objects.Remove ((GameObject)obj);
+				foreach (Component component in ((GameObject)obj).components)
+					Destroy (component);
+			}
 		}
 
 		// Unity's "if (!obj)": false once the object is destroyed

@@ -1,5 +1,6 @@
 // Stands in for the Unity player loop: Player.Frame() plays one frame over the live objects, in the
-// order they were created and their components in the order added; Player.Clear() empties the scene.
+// order they were created and their components in the order added; Player.Clear() empties the scene,
+// as stopping it does: each script gets OnDestroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,7 +17,8 @@ namespace UnityEngine
 
 		public static void Clear ()
 		{
-			objects.Clear ();
+			foreach (GameObject o in objects.ToArray ())
+				Object.Destroy (o);
 			nextFrame.Clear ();
 			endOfFrame.Clear ();
 			GL.vertices.Clear ();

@@ -11,15 +11,24 @@ public static class Network
 	internal static readonly object gate = new object ();
 	internal static readonly Dictionary<string, Port> ports = new Dictionary<string, Port> ();
 
+	static int users;
+
 	public static void init ()
 	{
+		lock (gate)
+			users++;
 	}
 
+	// as in YARP, each init() has its fini(); the last one shuts the network down, and what is still open closes
 	public static void fini ()
 	{
-		lock (gate)
-			foreach (Port port in ports.Values.ToList ())
-				port.close ();
+		lock (gate) {
+			if (users > 0)
+				users--;
+			if (users == 0)
+				foreach (Port port in ports.Values.ToList ())
+					port.close ();
+		}
 	}
 
 	public static bool connect (string from, string to)

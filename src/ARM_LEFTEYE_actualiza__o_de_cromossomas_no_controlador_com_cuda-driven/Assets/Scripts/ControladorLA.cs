@@ -246,6 +246,15 @@ public class ControladorLA : MonoBehaviour
             }
    
         
+        void OnDestroy()
+        {
+            EncoderPort.close();
+            HeadPort.close();
+            Likelihood_Port.close();
+            Olhos.close();
+            Network.fini();
+        }
+
         IEnumerator readframe()
         {
 

@@ -56,6 +56,12 @@ public class LeftEye_LA : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        fingersPort.close();
+        Network.fini();
+    }
+
     void LateUpdate()
     {
         Bottle b = new Bottle();

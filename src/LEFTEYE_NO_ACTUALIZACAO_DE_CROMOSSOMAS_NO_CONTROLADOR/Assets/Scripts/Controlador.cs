@@ -246,6 +246,15 @@ public class Controlador : MonoBehaviour
             }
    
         
+        void OnDestroy()
+        {
+            EncoderPort.close();
+            HeadPort.close();
+            Likelihood_Port.close();
+            Olhos.close();
+            Network.fini();
+        }
+
         IEnumerator readframe()
         {
 
